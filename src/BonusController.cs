@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using SimpleJSON;
+using PathologicalGames;
+
+/// <summary>
+/// Lays out the bonus gem run from a JSON resource of id, x and y entries.
+/// </summary>
+public class BonusController : MonoBehaviour {
+	
+	public GameObject[] diamonds;
+
+	private SimpleJSON.JSONNode testData;
+
+	public void GenBonus(){
+		TextAsset data = (Resources.Load("Bonus/" + 0) as TextAsset);
+		testData = ProcessInboundData(data.text)["data"];
+		StartCoroutine (loadDiamond ());
+	}
+	int count;
+	IEnumerator loadDiamond(){
+		Transform effect = PoolManager.Pools["pool"].Spawn(diamonds[testData[count]["id"].AsInt], this.transform);
+		// Resource coordinates are scaled down by 400, with y inverted: x=200, y=400 gives local
+		// (0.5, -1).
+		effect.transform.localPosition = new Vector3(float.Parse((string)testData[count]["x"]) / 400, - float.Parse((string)testData[count]["y"]) / 400, 0);
+		yield return null;
+		count++;
+		// Spawns one gem per frame until every entry is placed; count is never reset, so a second
+		// GenBonus call continues from the end.
+		if (count < testData.Count) {
+			StartCoroutine (loadDiamond());
+		}
+	}
+
+	private JSONNode ProcessInboundData(string data)
+	{
+		JSONNode N = JSON.Parse(data);
+		return N;
+	}
+}

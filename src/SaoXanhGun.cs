@@ -1,0 +1,20 @@
+using UnityEngine;
+using PathologicalGames;
+
+/// <summary>
+/// Fires one bullet straight at the player after each random delay.
+/// </summary>
+public class SaoXanhGun : GunImpl {
+
+	public override void Update () {
+		// lastFire is the next allowed fire time, so this fires once Time.time passes it.
+		if (Time.time - lastFire > 0f) {
+			Transform enemy = PoolManager.Pools ["pool"].Spawn (this.bullet);
+			enemy.position = this.transform.position;
+			target = PlayerController.me.transform.position - this.transform.position;
+			BulletEnemyController col = enemy.GetComponent<BulletEnemyController> ();
+			col.target = target;
+			lastFire = Time.time + Random.Range(fireDelayMin, fireDelayMax);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public enum BulletType {
+	NORMAL,
+	BIG,
+	CATCH,
+	SPECIAL
+}

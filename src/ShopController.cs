@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShopController : MonoBehaviour {
+	public void show(){
+		gameObject.SetActive(true);
+	}
+}

@@ -24,14 +24,14 @@ public class BgController : MonoBehaviour {
 			// one tile above the first.
 			distance =  bgSpr.sprite.bounds.size.y;
 			bg1.transform.localPosition = new Vector3(bg1.transform.localPosition.x, distance, bg1.transform.localPosition.z);
-			bg.rigidbody2D.velocity = Vector2.up * -speedBg;
-			bg1.rigidbody2D.velocity = Vector2.up * -speedBg;
 		}
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if (bg != null) {
+			bg.rigidbody2D.velocity = Vector2.up * -speedBg;
+			bg1.rigidbody2D.velocity = Vector2.up * -speedBg;
 			if (bg.transform.localPosition.y < -distance) {
 				// Placing the tile one height above its partner keeps the two seamless with no
 				// gap.

@@ -149,6 +149,6 @@ public class MainMenuController : MonoBehaviour
 
 	public void showLeaderBoard()
 	{
-		
+		showHighScore();
 	}
 }

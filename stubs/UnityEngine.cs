@@ -556,7 +556,8 @@ namespace UnityEngine
 				if (Alive(a) && Alive(b)) a.gameObject.SendMessage("OnTriggerEnter2D", b);
 				if (Alive(a) && Alive(b)) b.gameObject.SendMessage("OnTriggerEnter2D", a);
 			}
-			touching = now;
+			// A contact with an object that is now inactive ends, so it starts again when that object comes back.
+			touching = new HashSet<(Collider2D, Collider2D)>(now.Where(pair => Alive(pair.Item1) && Alive(pair.Item2)));
 		}
 	}
 }

@@ -17,3 +17,38 @@ public class UserTests {
 		Assert.Equal (81000, user.diamond);
 	}
 }
+
+public class ProgressTests {
+	[Fact]
+	public void UpgradeWithTooFewDiamondsChangesNothing () {
+		ObscuredPrefs.DeleteAll ();
+		User.instance.diamond = 999;
+		Assert.False (User.instance.levelUpSkill (0, "bullet"));
+		Assert.Equal (999, User.instance.diamond);
+		Assert.Equal (0, User.instance.getCharacter (0).bullet);
+	}
+
+	[Fact]
+	public void CharacterZeroIsAlwaysOwnedOthersOnceBought () {
+		ObscuredPrefs.DeleteAll ();
+		Assert.True (User.instance.isBoughtCharacter (0));
+		Assert.False (User.instance.isBoughtCharacter (1));
+		User.instance.boughtCharacter (1);
+		Assert.True (User.instance.isBoughtCharacter (1));
+	}
+
+	[Fact]
+	public void LevelZeroIsAlwaysOpenLastLevelOnlyRisesAndStarsAreKeptPerLevel () {
+		ObscuredPrefs.DeleteAll ();
+		MapInfo map = MapInfo.instance;
+		Assert.True (map.isOpenLevel (0));
+		Assert.False (map.isOpenLevel (2));
+		map.openLevel (2);
+		map.openLevel (1);
+		Assert.True (map.isOpenLevel (1));
+		Assert.Equal (2, map.lastLevel);
+		map.setStar (1, 2);
+		Assert.Equal (2, map.getStar (1));
+		Assert.Equal (0, map.getStar (2));
+	}
+}

@@ -105,20 +105,14 @@ public static class Scenes {
 		}
 		GameObject enemyBullet = Engine.Prefab (Circle (Obj ("EnemyBullet", null, 0, 0, "enemybullet"), 0.03f));
 		enemyBullet.AddComponent<BulletEnemyController> ().speed = 0.3f;
-		GameObject small = Enemy ("SmallEnemy", 3, 0.12f);
-		small.transform.FindChild ("Gun").gameObject.AddComponent<SaoXanhGun> ().bullet = enemyBullet;
-		GameObject big = Enemy ("BigEnemy", 12, 0.18f);
+		GameObject small = Enemy<SaoXanhGun> ("SmallEnemy", 3, 0.12f, enemyBullet);
+		GameObject big = Enemy<RuaSatGun> ("BigEnemy", 12, 0.18f, enemyBullet);
 		big.GetComponent<EnemyController> ().healthBar = Obj ("HealthBar", big.transform, 0, 0.25f).AddComponent<HealthBarController> ();
-		RuaSatGun guns = big.transform.FindChild ("Gun").gameObject.AddComponent<RuaSatGun> ();
-		guns.bullet = enemyBullet;
+		RuaSatGun guns = big.transform.FindChild ("Gun").GetComponent<RuaSatGun> ();
 		guns.left = Obj ("Left", big.transform, -0.12f, -0.1f);
 		guns.right = Obj ("Right", big.transform, 0.12f, -0.1f);
 		Engine.Prefab (small);
 		Engine.Prefab (big);
-		foreach (GunImpl gun in new GunImpl[] { small.transform.FindChild ("Gun").gameObject.GetComponent<GunImpl> (), guns }) {
-			gun.fireDelayMin = 20f;
-			gun.fireDelayMax = 30f;
-		}
 		map.Records = new List<MapRecord> {
 			new MapRecord { enemyObj = small, birthPointId = 3, endPointId = 5, spawnDelay = 3f, timeSpeed = 1.5f, levelUp = true, shieldUp = true, skillUp = true },
 			new MapRecord { enemyObj = small, circleMove = true, num = 2, spawnDelay = 0.3f, timeSpeed = 2f, isWait = false },
@@ -128,13 +122,19 @@ public static class Scenes {
 		return Engine.Prefab (map.gameObject);
 	}
 
-	static GameObject Enemy (string name, int hp, float radius) {
+	/// <summary>
+	/// An enemy with a gun child of type T that fires bullet every 20 to 30 s, first at once.
+	/// </summary>
+	static GameObject Enemy<T> (string name, int hp, float radius, GameObject bullet) where T : GunImpl, new() {
 		GameObject g = Circle (Obj (name, null, 0, 0, "enemy"), radius);
 		g.AddComponent<SpriteRenderer> ();
 		EnemyController enemy = g.AddComponent<EnemyController> ();
 		enemy.HP = hp;
 		enemy.diamondNum = hp / 3;
-		Obj ("Gun", g.transform, 0, -0.1f);
+		T gun = Obj ("Gun", g.transform, 0, -0.1f).AddComponent<T> ();
+		gun.bullet = bullet;
+		gun.fireDelayMin = 20f;
+		gun.fireDelayMax = 30f;
 		return g;
 	}
 

@@ -18,9 +18,8 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject copy = Copy((GameObject)original);
-			Engine.Wake(copy);
-			return copy;
+			Transform at = ((GameObject)original).transform;
+			return Instantiate(original, at.position, at.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -40,8 +39,8 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(original, null, map);
 			copy.name = original.name + "(Clone)";
-			foreach (Object o in map.Values.ToList()) {
-				for (Type t = o.GetType(); o is Component && t != typeof(Component); t = t.BaseType) {
+			foreach (Component o in map.Values.OfType<Component>().ToList()) {
+				for (Type t = o.GetType(); t != typeof(Component); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 						object value = f.GetValue(o);
 						Object mapped;

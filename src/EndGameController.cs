@@ -33,13 +33,12 @@ public class EndGameController : MonoBehaviour {
 			}
 			diamondText.text = (amountDiamond).ToString() + "+"+(amountHoney).ToString();
 			User.instance.diamond += amountDiamond + amountHoney;
-			// Unlocks and rewards only when gems were collected; a win with zero gems awards
-			// nothing.
-			if (win) {
-				User.instance.shieldNum += PlayerController.currentCharacter.shield;
-				MapInfo.instance.openLevel(GamePlayController.currentLevel + 1);
-				MapInfo.instance.setStar(GamePlayController.currentLevel, 3);
-			}
+		}
+		// A win unlocks and rewards whether or not gems were collected.
+		if (win) {
+			User.instance.shieldNum += PlayerController.currentCharacter.shield;
+			MapInfo.instance.openLevel(GamePlayController.currentLevel + 1);
+			MapInfo.instance.setStar(GamePlayController.currentLevel, 3);
 		}
 		UM_GameServiceManager.instance.addEventListener("player_connected", new EventHandlerFunction(OnPlayerConnected));
 		// Reconnects only players who once linked the game service; the listener then submits the

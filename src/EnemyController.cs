@@ -30,6 +30,7 @@ public class EnemyController : MonoBehaviour {
 		levelUp = false;
 		skillUp = false;
 		shieldUp = false;
+		isFollowed = false;
 		iTween.Stop (this.gameObject);
 	}
 

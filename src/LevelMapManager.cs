@@ -116,13 +116,16 @@ public class LevelMapManager : MonoBehaviour
 			}
 		}
 		// With isWait false the next record starts at once, without waiting for this record's
-		// enemies to be cleared.
-		if (!record.isWait)
+		// enemies to be cleared; the wave is only waited on once the last chained record has spawned.
+		if (!record.isWait && currentRecord + 1 < Records.Count)
 		{
 			currentRecord ++;
 			StartCoroutine(genRecord());
 		}
-		inRecord = true;
+		else
+		{
+			inRecord = true;
+		}
 	}
 }
 

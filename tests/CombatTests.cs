@@ -62,6 +62,9 @@ public class CombatTests {
 		BulletPlayerController second = Shoot (ship.bullet[2], new Vector3 (0.45f, 0));
 		Assert.Same (enemies[4], first.followTarget);
 		Assert.Same (enemies[3], second.followTarget);
+		PoolManager.Pools["pool"].Despawn (enemies[4].transform);
+		Assert.Same (enemies[4], Play.Enemy (0, enemies[4].transform.position));
+		Assert.Same (enemies[4], Shoot (ship.bullet[2], new Vector3 (0.45f, 0)).followTarget);
 		Engine.Run (0.5f, Play.dt);
 		Assert.Equal (new Vector3 (0, -0.5f + 0.04f * 15).ToString (), straight.transform.position.ToString ());
 		Engine.Run (1f, Play.dt);

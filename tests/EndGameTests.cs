@@ -28,15 +28,15 @@ public class EndGameTests {
 	}
 
 	[Fact]
-	public void NoGemsOrALossOpenNothing () {
+	public void ALossOpensNothingAndAWinWithNoGemsPaysNothing () {
 		Play.Fresh ();
-		EndScreen (0, true);
-		Assert.Equal (0, User.instance.diamond);
-		Assert.False (MapInfo.instance.isOpenLevel (1));
 		EndGameController end = EndScreen (4, false);
 		Assert.Equal ("20+0", end.diamondText.text);
 		Assert.Equal (20, User.instance.diamond);
 		Assert.False (MapInfo.instance.isOpenLevel (1));
+		EndScreen (0, true);
+		Assert.Equal (20, User.instance.diamond);
+		Assert.True (MapInfo.instance.isOpenLevel (1));
 	}
 
 	[Fact]

@@ -57,15 +57,22 @@ public class LevelTests {
 	}
 
 	[Theory]
-	[InlineData (true)]
-	[InlineData (false)]
-	public void ClearedLevelReportsAchievementsOnlyWhileConnectedThenStartsTheBonus (bool connected) {
+	[InlineData (true, true)]
+	[InlineData (false, false)]
+	public void ClearedLevelReportsAchievementsOnlyWhileConnectedThenStartsTheBonus (bool connected, bool lastWaits) {
 		Play.Fresh ();
 		if (connected) UM_GameServiceManager.instance.Connect ();
 		PlayerController ship = Play.Level ();
+		Play.Find<LevelMapManager> ("LevelMap(Clone)").Records[3].isWait = lastWaits;
+		int small = 0;
 		while (ship.autoFight && Time.time < 30) {
 			Engine.Step (Play.dt);
-			foreach (GameObject enemy in Play.Tagged ("enemy")) PoolManager.Pools["pool"].Despawn (enemy.transform);
+			foreach (GameObject enemy in Play.Tagged ("enemy")) {
+				// The last record's big enemy comes only after the six small ones, though a chained record is cleared before the next spawns.
+				if (enemy.GetComponent<EnemyController> ().healthBar == null) small++;
+				else Assert.Equal (6, small);
+				PoolManager.Pools["pool"].Despawn (enemy.transform);
+			}
 		}
 		Assert.True (ship.bonusGameAura.activeSelf);
 		Assert.Equal (connected ? new[] { "FirstGame", "Win1" } : new string[0], UM_GameServiceManager.instance.achievements);

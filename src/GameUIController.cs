@@ -76,7 +76,7 @@ public class GameUIController : MonoBehaviour {
 		skillLabel.text = User.instance.skillNum.ToString ();
 	}
 
-	public void showShiled(){
+	public void showShield(){
 		shieldLabel.text = User.instance.shieldNum.ToString ();
 		if (User.instance.shieldNum > 0) {
 			PlayerController.me.shield.SetActive(true);

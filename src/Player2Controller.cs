@@ -29,7 +29,7 @@ public class Player2Controller : PlayerController {
 		animator = GetComponent<Animator>();
 
 		iTween.MoveTo (this.gameObject, new Vector3 (0, -0.6569304f, 0), 3);
-		GameUIController.instance.showShiled ();
+		GameUIController.instance.showShield ();
 		GameUIController.instance.showSkill ();
 	}
 

@@ -66,7 +66,7 @@ public class PlayerController : MonoBehaviour
 		// Flies in to the play position over 3 seconds; firing stays off until startGame sets
 		// canFight.
 		iTween.MoveTo(gameObject,new Vector3(0, -0.6569304f, 0),3);
-		GameUIController.instance.showShiled();
+		GameUIController.instance.showShield();
 		GameUIController.instance.showSkill();
 	}
 	

@@ -12,24 +12,24 @@ public class BonusController : MonoBehaviour {
 	
 	public GameObject[] diamonds;
 
-	private SimpleJSON.JSONNode testData;
+	private SimpleJSON.JSONNode gemData;
 
 	public void GenBonus(){
 		TextAsset data = (Resources.Load("Bonus/" + 0) as TextAsset);
-		testData = ProcessInboundData(data.text)["data"];
+		gemData = ProcessInboundData(data.text)["data"];
 		StartCoroutine (loadDiamond ());
 	}
 	int count;
 	IEnumerator loadDiamond(){
-		Transform effect = PoolManager.Pools["pool"].Spawn(diamonds[testData[count]["id"].AsInt], this.transform);
+		Transform gem = PoolManager.Pools["pool"].Spawn(diamonds[gemData[count]["id"].AsInt], this.transform);
 		// Resource coordinates are scaled down by 400, with y inverted: x=200, y=400 gives local
 		// (0.5, -1).
-		effect.transform.localPosition = new Vector3(float.Parse((string)testData[count]["x"]) / 400, - float.Parse((string)testData[count]["y"]) / 400, 0);
+		gem.transform.localPosition = new Vector3(float.Parse((string)gemData[count]["x"]) / 400, - float.Parse((string)gemData[count]["y"]) / 400, 0);
 		yield return null;
 		count++;
 		// Spawns one gem per frame until every entry is placed; count is never reset, so a second
 		// GenBonus call continues from the end.
-		if (count < testData.Count) {
+		if (count < gemData.Count) {
 			StartCoroutine (loadDiamond());
 		}
 	}

@@ -10,7 +10,7 @@ public class MainMenuController : MonoBehaviour
 	public static MobileNativeRateUs ratePopUp;
 	public Button loginBtnObj;
 	private MasterAudio audi;
-	private string what = string.Empty;
+	private string pendingRequest = string.Empty;
 	// Use this for initialization
 	void Start ()
 	{
@@ -27,7 +27,7 @@ public class MainMenuController : MonoBehaviour
 		}
 		// This listener is added on every Start.
 		SA_Singleton<UM_GameServiceManager>.instance.addEventListener("player_connected", new EventHandlerFunction(OnPlayerConnected));
-		what = string.Empty;
+		pendingRequest = string.Empty;
         // Once an account has been linked before, the login button is hidden and the connection
         // starts without asking.
         if (SA_Singleton<UM_GameServiceManager>.instance.ConnectionSate != UM_ConnectionState.CONNECTED && CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("isLinkedGG") > 0)
@@ -48,7 +48,7 @@ public class MainMenuController : MonoBehaviour
 	{
 		loginBtnObj.gameObject.SetActive(false);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isLinkedGG",1);
-		if (what == "leader")
+		if (pendingRequest == "leader")
 		{
 			SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("TopScore", (long)User.instance.totalPoint);
 			SA_Singleton<UM_GameServiceManager>.instance.ShowLeaderBoardUI("TopScore");
@@ -66,7 +66,7 @@ public class MainMenuController : MonoBehaviour
 		{
 			// Remembers the request so OnPlayerConnected can open the leaderboard once the
 			// connection is made.
-			what = "leader";
+			pendingRequest = "leader";
 			SA_Singleton<UM_GameServiceManager>.instance.Connect();
 		}
 		else

@@ -92,10 +92,10 @@ public class Player2Controller : PlayerController {
 	}
 
 	IEnumerator fireGun(){
-		Transform enemy = PoolManager.Pools ["pool"].Spawn (bulletGun);
-		enemy.position = gunLeft.transform.position;
-		Transform enemy5 = PoolManager.Pools ["pool"].Spawn (bulletGun);
-		enemy5.position = gunRight.transform.position;
+		Transform t = PoolManager.Pools ["pool"].Spawn (bulletGun);
+		t.position = gunLeft.transform.position;
+		Transform t2 = PoolManager.Pools ["pool"].Spawn (bulletGun);
+		t2.position = gunRight.transform.position;
 		yield return null;
 	}
 

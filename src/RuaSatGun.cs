@@ -32,18 +32,18 @@ public class RuaSatGun : GunImpl {
 	/// </summary>
 	public IEnumerator fireLeft(){
 		for (int i = 0; i < 2; i++) {
-			Transform enemy = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy.position = left.transform.position;
-			Transform enemy2 = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy2.position = left.transform.position;
-			BulletEnemyController col = enemy.GetComponent<BulletEnemyController> ();
-			BulletEnemyController col2 = enemy2.GetComponent<BulletEnemyController> ();
+			Transform shot = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot.position = left.transform.position;
+			Transform shot2 = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot2.position = left.transform.position;
+			BulletEnemyController col = shot.GetComponent<BulletEnemyController> ();
+			BulletEnemyController col2 = shot2.GetComponent<BulletEnemyController> ();
 			col.target = Quaternion.Euler(0,0,-5)*targetLeft;
 			col2.target = Quaternion.Euler(0,0,5)*targetLeft;
 			yield return new WaitForSeconds(0.05f);
-			Transform enemy3 = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy3.position = left.transform.position;
-			BulletEnemyController col3 = enemy3.GetComponent<BulletEnemyController> ();
+			Transform shot3 = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot3.position = left.transform.position;
+			BulletEnemyController col3 = shot3.GetComponent<BulletEnemyController> ();
 			col3.target = targetLeft;
 			yield return new WaitForSeconds(0.05f);
 		}
@@ -52,18 +52,18 @@ public class RuaSatGun : GunImpl {
 
 	public IEnumerator fireRight(){
 		for (int i = 0; i < 2; i++) {
-			Transform enemy = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy.position = right.transform.position;
-			Transform enemy2 = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy2.position = right.transform.position;
-			BulletEnemyController col = enemy.GetComponent<BulletEnemyController> ();
-			BulletEnemyController col2 = enemy2.GetComponent<BulletEnemyController> ();
+			Transform shot = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot.position = right.transform.position;
+			Transform shot2 = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot2.position = right.transform.position;
+			BulletEnemyController col = shot.GetComponent<BulletEnemyController> ();
+			BulletEnemyController col2 = shot2.GetComponent<BulletEnemyController> ();
 			col.target = Quaternion.Euler(0,0,-5)*targetRight;
 			col2.target = Quaternion.Euler(0,0,5)*targetRight;
 			yield return new WaitForSeconds(0.05f);
-			Transform enemy3 = PoolManager.Pools ["pool"].Spawn (bullet);
-			enemy3.position = right.transform.position;
-			BulletEnemyController col3 = enemy3.GetComponent<BulletEnemyController> ();
+			Transform shot3 = PoolManager.Pools ["pool"].Spawn (bullet);
+			shot3.position = right.transform.position;
+			BulletEnemyController col3 = shot3.GetComponent<BulletEnemyController> ();
 			col3.target = targetRight;
 			yield return new WaitForSeconds(0.05f);
 		}

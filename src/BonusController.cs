@@ -15,7 +15,7 @@ public class BonusController : MonoBehaviour {
 	private SimpleJSON.JSONNode gemData;
 
 	public void GenBonus(){
-		TextAsset data = (Resources.Load("Bonus/" + 0) as TextAsset);
+		TextAsset data = Resources.Load("Bonus/" + 0) as TextAsset;
 		gemData = ProcessInboundData(data.text)["data"];
 		StartCoroutine (loadDiamond ());
 	}
@@ -24,7 +24,7 @@ public class BonusController : MonoBehaviour {
 		Transform gem = PoolManager.Pools["pool"].Spawn(diamonds[gemData[count]["id"].AsInt], this.transform);
 		// Resource coordinates are scaled down by 400, with y inverted: x=200, y=400 gives local
 		// (0.5, -1).
-		gem.transform.localPosition = new Vector3(float.Parse((string)gemData[count]["x"]) / 400, - float.Parse((string)gemData[count]["y"]) / 400, 0);
+		gem.localPosition = new Vector3(float.Parse(gemData[count]["x"]) / 400, - float.Parse(gemData[count]["y"]) / 400, 0);
 		yield return null;
 		count++;
 		// Spawns one gem per frame until every entry is placed; count is never reset, so a second
@@ -36,7 +36,6 @@ public class BonusController : MonoBehaviour {
 
 	private JSONNode ProcessInboundData(string data)
 	{
-		JSONNode N = JSON.Parse(data);
-		return N;
+		return JSON.Parse(data);
 	}
 }

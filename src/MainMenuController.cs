@@ -50,7 +50,7 @@ public class MainMenuController : MonoBehaviour
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("isLinkedGG",1);
 		if (pendingRequest == "leader")
 		{
-			SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("TopScore", (long)User.instance.totalPoint);
+			SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("TopScore", User.instance.totalPoint);
 			SA_Singleton<UM_GameServiceManager>.instance.ShowLeaderBoardUI("TopScore");
 		}
 	}
@@ -71,7 +71,7 @@ public class MainMenuController : MonoBehaviour
 		}
 		else
 		{
-			SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("TopScore", (long) User.instance.totalPoint);
+			SA_Singleton<UM_GameServiceManager>.instance.SubmitScore("TopScore", User.instance.totalPoint);
 			SA_Singleton<UM_GameServiceManager>.instance.ShowLeaderBoardUI("TopScore");
 		}
 	}

@@ -19,8 +19,7 @@ public class Player2Controller : PlayerController {
 			gunLeft = gun.transform.FindChild ("GunLeft").gameObject;
 			gunRight = gun.transform.FindChild ("GunRight").gameObject;
 			
-			GameObject bgun = Resources.Load ("Bullets/2/BulletGunLevel"+currentCharacter.weapon) as GameObject;
-			bulletGun = bgun;
+			bulletGun = Resources.Load ("Bullets/2/BulletGunLevel"+currentCharacter.weapon) as GameObject;
 		}
 	}
 	// Use this for initialization

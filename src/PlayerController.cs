@@ -53,8 +53,7 @@ public class PlayerController : MonoBehaviour
 			go.transform.localScale = Vector3.one;
 			gunLeft = go.transform.FindChild("GunLeft").gameObject;
 			gunRight = go.transform.FindChild("GunRight").gameObject;
-			GameObject obj = Resources.Load("Bullets/1/BulletGunLevel"+currentCharacter.weapon) as GameObject;
-			this.bulletGun = obj;
+			bulletGun = Resources.Load("Bullets/1/BulletGunLevel"+currentCharacter.weapon) as GameObject;
 
 		}
 	}

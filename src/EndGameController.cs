@@ -31,7 +31,7 @@ public class EndGameController : MonoBehaviour {
 			}else{
 				amountDiamond = point * 5;
 			}
-			diamondText.text = (amountDiamond).ToString() + "+"+(amountHoney).ToString();
+			diamondText.text = amountDiamond.ToString() + "+"+amountHoney.ToString();
 			User.instance.diamond += amountDiamond + amountHoney;
 		}
 		// A win unlocks and rewards whether or not gems were collected.
